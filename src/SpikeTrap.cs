@@ -1,0 +1,31 @@
+using UnityEngine;
+
+public class SpikeTrap : MonoBehaviour
+{
+    public int Damage = 10;
+    /// <summary>
+    /// Point the fighter is thrown toward when hit.
+    /// </summary>
+    private Vector3 target = new Vector3(0, 5f, 0);
+
+    private void Start()
+    {
+    }
+
+    private void Update()
+    {
+    }
+
+    private void OnTriggerEnter(Collider collider)
+    {
+        var damageController = collider.gameObject.GetComponent<HealthController>();
+        if(damageController != null)
+        {
+            Debug.Log("HIT!");
+            damageController.Damage(Damage);
+            // Impulse is 0.7 times the offset to the target, so fighters far from it are thrown
+            // harder; the fighter needs a Rigidbody.
+            damageController.transform.GetComponent<Rigidbody>().AddForce((target - damageController.transform.position) * 0.7f, ForceMode.Impulse);
+        }
+    }
+}
