@@ -1,0 +1,7 @@
+namespace Assets.Scripts
+{
+    public static class PlayerControllerAnimations
+    {
+        public const string Attack = "Attack";
+    }
+}
