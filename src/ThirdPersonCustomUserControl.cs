@@ -68,10 +68,9 @@ public class ThirdPersonCustomUserControl : MonoBehaviour
         // read inputs
         float h = CrossPlatformInputManager.GetAxis(InputCollection.Horizontal.ToString());
         float v = CrossPlatformInputManager.GetAxis(InputCollection.Vertical.ToString());
-        // GetButtonDown is only true on the frame of the press, so in FixedUpdate a press can be
-        // missed or counted on several physics steps.
-        bool crouch = CrossPlatformInputManager.GetButtonDown(InputCollection.Crouch.ToString());
-        bool slowmove = CrossPlatformInputManager.GetButtonDown(InputCollection.Walk.ToString());
+        // Crouch and walk are held states, so they are read as held on every physics step.
+        bool crouch = CrossPlatformInputManager.GetButton(InputCollection.Crouch.ToString());
+        bool slowmove = CrossPlatformInputManager.GetButton(InputCollection.Walk.ToString());
 
         // calculate move direction to pass to character
         if (m_Cam != null)

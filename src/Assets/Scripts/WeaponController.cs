@@ -33,9 +33,9 @@ namespace Assets.Scripts
             }
         }
 
-        private void Start()
+        private void Awake()
         {
-            // Runs on Start, so it can replace a weapon set earlier by another script.
+            // Runs on Awake, before any Start, so a weapon chosen in another script's Start replaces it.
             Equipped = DefaultWeapon;
         }
 
