@@ -15,6 +15,7 @@ public static class Arena
     public static InputCollection[] Inputs;
     public static GameObject Trap;
     public static AudioCollection HitSounds;
+    public static GameObject Panel;
     public static Text WinnerText, RankingText;
     public static RestartButtonController RestartButton;
 
@@ -64,7 +65,7 @@ public static class Arena
         Trap.AddComponent<AudioSource>();
         HitSounds = new AudioCollection { Clips = new[] { "Clang", "Crunch", "Thud" }.Select(n => new AudioClip { name = n }).ToArray() };
 
-        var panel = Child(new GameObject("Canvas"), "WinnerPanel");
+        var panel = Panel = Child(new GameObject("Canvas"), "WinnerPanel");
         WinnerText = Child(panel, "WinnerText", TagStrings.WinningUIDisplay).AddComponent<Text>();
         RankingText = Child(panel, "RankingText", TagStrings.WinningDamageRankingUIDisplay).AddComponent<Text>();
         var button = Child(panel, "RestartButton");

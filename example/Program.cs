@@ -6,7 +6,7 @@ using System.Threading;
 using Assets.Scripts;
 using UnityEngine;
 using UnityStandardAssets.Characters.ThirdPerson;
-using UnityStandardAssets.CrossPlatformInput;
+using static UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager;
 
 Arena.Load();
 Frames(1);
@@ -14,18 +14,18 @@ PrintFighters();
 
 var input = Arena.Inputs[0];
 var player1 = Arena.Fighters[0].GetComponent<ThirdPersonCharacter>();
-CrossPlatformInputManager.SetAxis(input.Horizontal.ToString(), 1);
-CrossPlatformInputManager.SetButtonDown(input.Walk.ToString());
+SetAxis(input.Horizontal.ToString(), 1);
+SetButtonDown(input.Walk.ToString());
 Frames(2);
 Console.WriteLine($"Player1 walks to {player1.transform.position}");
-CrossPlatformInputManager.SetAxis(input.Horizontal.ToString(), 0);
-CrossPlatformInputManager.SetButtonUp(input.Walk.ToString());
-CrossPlatformInputManager.SetButtonDown(input.Crouch.ToString());
+SetAxis(input.Horizontal.ToString(), 0);
+SetButtonUp(input.Walk.ToString());
+SetButtonDown(input.Crouch.ToString());
 Frames(1);
 Console.WriteLine($"Player1 crouching: {player1.Crouching}");
-CrossPlatformInputManager.SetButtonUp(input.Crouch.ToString());
-CrossPlatformInputManager.SetButtonDown(input.Jump.ToString());
-CrossPlatformInputManager.SetButtonDown(input.Attack.ToString());
+SetButtonUp(input.Crouch.ToString());
+SetButtonDown(input.Jump.ToString());
+SetButtonDown(input.Attack.ToString());
 Frames(2);
 Console.WriteLine($"Player1 jumping: {player1.Jumping}, crouching: {player1.Crouching}, triggers: {string.Join(", ", player1.GetComponent<Animator>().Triggers)}");
 
@@ -52,9 +52,9 @@ Console.Write(Arena.RankingText.text);
 while (!Arena.RestartButton.gameObject.activeInHierarchy)
     Frames(1);
 Console.WriteLine("Restart button shows; Player2 presses Start");
-CrossPlatformInputManager.SetButtonDown(Arena.Inputs[1].Start.ToString());
+SetButtonDown(Arena.Inputs[1].Start.ToString());
 Frames(2);
-Console.WriteLine($"Arena reloaded, winner panel shows: {Arena.WinnerText.transform.parent.gameObject.activeSelf}");
+Console.WriteLine($"Arena reloaded, winner panel shows: {Arena.Panel.activeSelf}");
 PrintFighters();
 
 void Frames(int count)

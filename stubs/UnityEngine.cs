@@ -64,7 +64,7 @@ namespace UnityEngine
 
         public static GameObject FindGameObjectWithTag(string tag)
         {
-            return SceneManager.GetActiveScene().roots.SelectMany(r => r.Tree(false)).FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
+            return SceneManager.GetActiveScene().roots.SelectMany(r => r.Tree()).FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
         }
 
         public T AddComponent<T>() where T : Component
@@ -87,7 +87,7 @@ namespace UnityEngine
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
         public T[] GetComponents<T>() => components.OfType<T>().ToArray();
         public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
-        public T[] GetComponentsInChildren<T>() => Tree(false).SelectMany(g => g.components.OfType<T>()).ToArray();
+        public T[] GetComponentsInChildren<T>() => Tree().SelectMany(g => g.components.OfType<T>()).ToArray();
 
         public void SendMessage(string methodName, object value)
         {
@@ -95,16 +95,16 @@ namespace UnityEngine
                 component.Call(methodName, value);
         }
 
-        internal IEnumerable<GameObject> Tree(bool inactiveToo)
+        internal IEnumerable<GameObject> Tree()
         {
-            return new[] { this }.Concat(transform.children.Where(c => inactiveToo || c.activeSelf).SelectMany(c => c.Tree(inactiveToo)));
+            return new[] { this }.Concat(transform.children.Where(c => c.activeSelf).SelectMany(c => c.Tree()));
         }
 
         private void Wake()
         {
             if (!activeInHierarchy)
                 return;
-            foreach (var component in Tree(false).SelectMany(g => g.components).Where(c => !c.awoken).ToList())
+            foreach (var component in Tree().SelectMany(g => g.components).Where(c => !c.awoken).ToList())
             {
                 component.awoken = true;
                 component.Call("Awake");
@@ -203,7 +203,7 @@ namespace UnityEngine
 
         public static void RunFrame()
         {
-            var all = SceneManager.GetActiveScene().roots.ToList().SelectMany(r => r.Tree(false)).SelectMany(g => g.components).ToList();
+            var all = SceneManager.GetActiveScene().roots.ToList().SelectMany(r => r.Tree()).SelectMany(g => g.components).ToList();
             foreach (var component in all.Where(c => !c.started && c.gameObject.activeInHierarchy))
             {
                 component.started = true;

@@ -7,8 +7,8 @@ using Assets.Scripts.Enums;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityStandardAssets.Characters.ThirdPerson;
-using UnityStandardAssets.CrossPlatformInput;
 using Xunit;
+using static UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager;
 
 // One class, so the tests run one at a time on the stand-in's static scene.
 public class JobTests
@@ -44,15 +44,10 @@ public class JobTests
         weapons.Weapons = new[] { weapons.Weapons[0], weapons.Weapons[0] };
         Assert.Throws<InvalidOperationException>(() => weapons.Equipped = WeaponType.Gladius);
 
-        var holder = new GameObject("Holder");
-        holder.SetActive(false);
-        var standalone = holder.AddComponent<WeaponController>();
-        standalone.Weapons = Arena.Fighters[1].GetComponentInChildren<WeaponController>().Weapons;
-        standalone.DefaultWeapon = WeaponType.Scythe;
-        holder.SetActive(true);
-        var weapon = standalone.WeaponObject;
-        Assert.Equal("Scythe(Clone)", weapon.name);
-        GameObject.Destroy(holder);
+        Arena.Fighters[3].SetActive(true);
+        var weapon = Arena.Fighters[3].GetComponentInChildren<WeaponController>().WeaponObject;
+        Assert.Equal("Club(Clone)", weapon.name);
+        GameObject.Destroy(weapon.transform.parent.gameObject);
         Assert.True(weapon == null);
     }
 
@@ -62,11 +57,11 @@ public class JobTests
         var character = Arena.Fighters[1].GetComponent<ThirdPersonCharacter>();
         var start = character.transform.position;
         var player1Start = Arena.Fighters[0].transform.position;
-        CrossPlatformInputManager.SetAxis("VerticalJoystick2", 1);
-        CrossPlatformInputManager.SetButtonDown("WalkJoystick2");
-        CrossPlatformInputManager.SetButtonDown("CrouchJoystick2");
-        CrossPlatformInputManager.SetButtonDown("JumpJoystick2");
-        CrossPlatformInputManager.SetButtonDown("AttackJoystick2");
+        SetAxis("VerticalJoystick2", 1);
+        SetButtonDown("WalkJoystick2");
+        SetButtonDown("CrouchJoystick2");
+        SetButtonDown("JumpJoystick2");
+        SetButtonDown("AttackJoystick2");
         var jumps = 0;
         for (var i = 0; i < 3; i++)
         {
@@ -80,18 +75,17 @@ public class JobTests
         Assert.Equal(1, jumps);
         Assert.Equal(new[] { "Attack" }, character.GetComponent<Animator>().Triggers);
 
-        CrossPlatformInputManager.SetButtonUp("CrouchJoystick2");
+        SetButtonUp("CrouchJoystick2");
         Engine.RunFrame();
         Assert.False(character.Crouching);
 
         character.GetComponent<ThirdPersonCustomUserControl>().ControllerInputEnabled = false;
         var stopped = character.transform.position;
-        CrossPlatformInputManager.SetButtonDown("AttackJoystick2");
+        SetButtonDown("AttackJoystick2");
         Engine.RunFrame();
         Assert.Equal(stopped, character.transform.position);
         Assert.Single(character.GetComponent<Animator>().Triggers);
-        CrossPlatformInputManager.SetAxis("VerticalJoystick2", 0);
-        CrossPlatformInputManager.SetButtonUp("WalkJoystick2");
+        SetAxis("VerticalJoystick2", 0);
     }
 
     [Fact]
@@ -101,9 +95,9 @@ public class JobTests
         Assert.Contains("no main camera", Log(Engine.RunFrame));
         var character = Arena.Fighters[0].transform;
         var start = character.position;
-        CrossPlatformInputManager.SetAxis("Horizontal", 1);
+        SetAxis("Horizontal", 1);
         Engine.RunFrame();
-        CrossPlatformInputManager.SetAxis("Horizontal", 0);
+        SetAxis("Horizontal", 0);
         Assert.Equal(start + Vector3.right, character.position);
     }
 
@@ -111,7 +105,7 @@ public class JobTests
     public void SpikeTrapHurtsAndThrowsFighters()
     {
         var fighter = Arena.Fighters[1];
-        var health = fighter.GetComponent<HealthController>();
+        var health = Health(1);
         Assert.Equal("HIT!", Log(() => Arena.Trap.SendMessage("OnTriggerEnter", fighter.GetComponent<Collider>())).Trim());
         Assert.Equal(90, health.Health);
         Assert.Equal((new Vector3(0, 5, 0) - fighter.transform.position) * 0.7f, fighter.GetComponent<Rigidbody>().velocity);
@@ -127,15 +121,13 @@ public class JobTests
     public void MatchEndsWithWinnerRankingAndRestartButton()
     {
         Engine.RunFrame();
-        var panel = Arena.WinnerText.transform.parent.gameObject;
-        Assert.DoesNotContain(true, new[] { panel, Arena.WinnerText.gameObject, Arena.RankingText.gameObject, Arena.RestartButton.gameObject }.Select(g => g.activeSelf));
-        var healths = Arena.Fighters.Select(f => f.GetComponent<HealthController>()).ToArray();
-        healths[0].TotalDamageDone = 30;
-        healths[1].TotalDamageDone = 90;
-        healths[1].Damage(100);
-        healths[2].Damage(100);
+        Assert.DoesNotContain(true, new[] { Arena.Panel, Arena.WinnerText.gameObject, Arena.RankingText.gameObject, Arena.RestartButton.gameObject }.Select(g => g.activeSelf));
+        Health(0).TotalDamageDone = 30;
+        Health(1).TotalDamageDone = 90;
+        Health(1).Damage(100);
+        Health(2).Damage(100);
         RunFor(4.5);
-        Assert.False(panel.activeSelf);
+        Assert.False(Arena.Panel.activeSelf);
         RunFor(1);
         Assert.True(Arena.WinnerText.gameObject.activeInHierarchy && Arena.RankingText.gameObject.activeInHierarchy);
         Assert.Equal("WINNER IS Player1!!!", Arena.WinnerText.text);
@@ -161,7 +153,7 @@ public class JobTests
         Assert.Equal(3, Arena.RankingText.text.Split("Total Damage 0: 0%").Length - 1);
 
         Arena.Load();
-        Arena.Fighters[2].GetComponent<HealthController>().TotalDamageDone = 10;
+        Health(2).TotalDamageDone = 10;
         KillAll();
         RunFor(5.5);
         Assert.Equal("WINNER IS Player3!!!", Arena.WinnerText.text);
@@ -174,27 +166,25 @@ public class JobTests
         SceneManager.Register(Arena.Name, () => { loads++; Arena.Build(); });
         var start = Arena.Inputs.Take(2).Select(i => i.Start.ToString()).ToArray();
         Engine.RunFrame();
-        CrossPlatformInputManager.SetButtonDown(start[1]);
+        SetButtonDown(start[1]);
         Engine.RunFrame();
         Assert.Equal(0, loads);
 
         var old = Arena.Fighters[1];
-        old.GetComponent<HealthController>().Damage(50);
-        Arena.WinnerText.transform.parent.gameObject.SetActive(true);
+        Health(1).Damage(50);
+        Arena.Panel.SetActive(true);
         Arena.RestartButton.gameObject.SetActive(true);
-        CrossPlatformInputManager.SetButtonDown(start[0]);
-        CrossPlatformInputManager.SetButtonDown(start[1]);
+        SetButtonDown(start[0]);
+        SetButtonDown(start[1]);
         Engine.RunFrame();
         Engine.RunFrame();
         Assert.Equal(1, loads);
         Assert.True(old == null);
-        Assert.All(Arena.Fighters, f => Assert.Equal(100, f.GetComponent<HealthController>().Health));
-        Assert.False(Arena.WinnerText.transform.parent.gameObject.activeSelf);
+        Assert.All(Enumerable.Range(0, 4), i => Assert.Equal(100, Health(i).Health));
+        Assert.False(Arena.Panel.activeSelf);
 
         Arena.RestartButton.RestartGame();
         Assert.Equal(2, loads);
-        CrossPlatformInputManager.SetButtonUp(start[0]);
-        CrossPlatformInputManager.SetButtonUp(start[1]);
     }
 
     [Fact]
@@ -217,10 +207,15 @@ public class JobTests
         Assert.True(effect == null);
     }
 
+    private static HealthController Health(int fighter)
+    {
+        return Arena.Fighters[fighter].GetComponent<HealthController>();
+    }
+
     private static void KillAll()
     {
-        foreach (var fighter in Arena.Fighters)
-            fighter.GetComponent<HealthController>().Damage(100);
+        for (var i = 0; i < 4; i++)
+            Health(i).Damage(100);
     }
 
     private static void RunFor(double seconds)
