@@ -65,10 +65,10 @@ public static class Arena
         Trap.AddComponent<AudioSource>();
         HitSounds = new AudioCollection { Clips = new[] { "Clang", "Crunch", "Thud" }.Select(n => new AudioClip { name = n }).ToArray() };
 
-        var panel = Panel = Child(new GameObject("Canvas"), "WinnerPanel");
-        WinnerText = Child(panel, "WinnerText", TagStrings.WinningUIDisplay).AddComponent<Text>();
-        RankingText = Child(panel, "RankingText", TagStrings.WinningDamageRankingUIDisplay).AddComponent<Text>();
-        var button = Child(panel, "RestartButton");
+        Panel = Child(new GameObject("Canvas"), "WinnerPanel");
+        WinnerText = Child(Panel, "WinnerText", TagStrings.WinningUIDisplay).AddComponent<Text>();
+        RankingText = Child(Panel, "RankingText", TagStrings.WinningDamageRankingUIDisplay).AddComponent<Text>();
+        var button = Child(Panel, "RestartButton");
         button.AddComponent<Button>();
         RestartButton = button.AddComponent<RestartButtonController>();
         RestartButton.InputCollections = Inputs.ToList();

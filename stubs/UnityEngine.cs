@@ -34,6 +34,7 @@ namespace UnityEngine
         {
             var copy = original.Clone();
             copy.name += "(Clone)";
+            copy.Wake();
             return copy;
         }
     }
@@ -100,7 +101,7 @@ namespace UnityEngine
             return new[] { this }.Concat(transform.children.Where(c => c.activeSelf).SelectMany(c => c.Tree()));
         }
 
-        private void Wake()
+        internal void Wake()
         {
             if (!activeInHierarchy)
                 return;
@@ -120,7 +121,7 @@ namespace UnityEngine
                 component.Call("OnDestroy");
             foreach (var child in transform.children.ToList())
                 child.Remove();
-            (transform.parent is null ? scene.roots : transform.parent.children).Remove(this);
+            transform.siblings.Remove(this);
         }
 
         internal GameObject Clone()
@@ -136,7 +137,6 @@ namespace UnityEngine
             }
             foreach (var child in transform.children)
                 child.Clone().transform.SetParent(copy.transform, false);
-            copy.Wake();
             return copy;
         }
     }
@@ -179,6 +179,7 @@ namespace UnityEngine
 
         public Transform parent { get; private set; }
         public Vector3 right => new Vector3(forward.z, 0, -forward.x).normalized;
+        internal List<GameObject> siblings => parent is null ? gameObject.scene.roots : parent.children;
 
         public Vector3 position
         {
@@ -189,9 +190,9 @@ namespace UnityEngine
         public void SetParent(Transform newParent, bool worldPositionStays)
         {
             var world = position;
-            (parent is null ? gameObject.scene.roots : parent.children).Remove(gameObject);
+            siblings.Remove(gameObject);
             parent = newParent;
-            (parent is null ? gameObject.scene.roots : parent.children).Add(gameObject);
+            siblings.Add(gameObject);
             if (worldPositionStays)
                 position = world;
         }
