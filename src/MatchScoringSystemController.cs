@@ -56,7 +56,7 @@ public class MatchScoringSystemController : MonoBehaviour
         // Takes the panel as the parent of the first winner text, so at least one text must carry
         // the WinningUIDisplay tag or First throws.
         _WinnerUIPanel = _WinnerTexts.First().Key.transform.parent.gameObject;
-        _RestartButton = _WinnerUIPanel.gameObject.GetComponentInChildren<Button>();
+        _RestartButton = _WinnerUIPanel.GetComponentInChildren<Button>();
         _RestartButton.gameObject.SetActive(false);
         _WinnerUIPanel.SetActive(false);
     }
@@ -69,12 +69,12 @@ public class MatchScoringSystemController : MonoBehaviour
         {
             // Union drops components found both on the root and by GetComponentsInChildren, which
             // also returns the root's own.
-            var healths = obj.GetComponents<HealthController>().ToList().Union(obj.GetComponentsInChildren<HealthController>());
+            var healths = obj.GetComponents<HealthController>().Union(obj.GetComponentsInChildren<HealthController>());
             // Only active fighters count, so Initialize must run after inactive player slots are
             // disabled; a duplicate key makes Add throw.
-            foreach(HealthController health in healths.Where(p => p.transform.gameObject.activeSelf))
+            foreach(HealthController health in healths.Where(p => p.gameObject.activeSelf))
             {
-                _Players.Add(health.transform.gameObject, health);
+                _Players.Add(health.gameObject, health);
             }
         }
 
@@ -118,7 +118,7 @@ public class MatchScoringSystemController : MonoBehaviour
             foreach(var player in _Players.OrderByDescending(p => p.Value.TotalDamageDone))
             {
                 // Guards the division when nobody dealt damage; e.g. 30 of 120 total gives 25%.
-                var percent = totalDamage > 0 ? ((float)player.Value.TotalDamageDone / (float)totalDamage) * 100 : 0f;
+                var percent = totalDamage > 0 ? ((float)player.Value.TotalDamageDone / totalDamage) * 100 : 0f;
                 rankText.text += string.Format("{0}: Total Damage {1}: {2}%{3}", player.Key.name, player.Value.TotalDamageDone, percent, Environment.NewLine);
             }
             rankText.gameObject.SetActive(true);

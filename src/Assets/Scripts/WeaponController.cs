@@ -48,8 +48,7 @@ namespace Assets.Scripts
         private WeaponSelectionOption FindWeapon(WeaponType type)
         {
             // Throws if two options share the same weapon type.
-            var option = Weapons.SingleOrDefault(x => x.Weapon == type);
-            return option;
+            return Weapons.SingleOrDefault(x => x.Weapon == type);
         }
     }
 }
