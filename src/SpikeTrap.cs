@@ -18,14 +18,14 @@ public class SpikeTrap : MonoBehaviour
 
     private void OnTriggerEnter(Collider collider)
     {
-        var healthController = collider.gameObject.GetComponent<HealthController>();
+        var healthController = collider.GetComponent<HealthController>();
         if(healthController != null)
         {
             Debug.Log("HIT!");
             healthController.Damage(Damage);
             // Impulse is 0.7 times the offset to the target, so fighters far from it are thrown
             // harder; the fighter needs a Rigidbody.
-            healthController.transform.GetComponent<Rigidbody>().AddForce((target - healthController.transform.position) * 0.7f, ForceMode.Impulse);
+            healthController.GetComponent<Rigidbody>().AddForce((target - healthController.transform.position) * 0.7f, ForceMode.Impulse);
         }
     }
 }
